@@ -1,0 +1,351 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Xml;
+
+namespace StationMonitor {
+  public class SerialStation {
+    XmlNode config;
+    StationPanel panel;
+    bool running;
+    Socket s;
+    IPEndPoint ep;
+    StringBuilder RxStrBuffer;
+    Thread rth;
+    Timer TickTimer;
+    int t1;
+    private delegate void NextStepHandler(object Sender, string RxData);
+    ms MainState;
+    public enum ms {Closed, Connecting, GetID, GetIV, GetRS, GetDP, Connected, GetWeight, Closing}
+    string id, iv, rs;
+    int dp;
+    double weight;
+    public SerialStation(StationPanel Panel, XmlNode Config) {
+      panel = Panel;
+      config = Config;
+      // IPE is "address:port" or just an address, which gets port 23. The address must be a
+      // literal IPv4 address, because the socket is InterNetwork.
+      string[] IPs = config["IPE"].InnerText.Split(':');
+      if (IPs.Length > 1) {
+        ep = new IPEndPoint(IPAddress.Parse(IPs[0]), int.Parse(IPs[1]));
+      } else {
+        ep = new IPEndPoint(IPAddress.Parse(IPs[0]), 23);
+      }
+      // This is a thread-pool timer that fires every 10 ms. t1 counts its ticks, so 10 ≈ 100 ms,
+      // 100 ≈ 1 s, 1000 ≈ 10 s and 10000 ≈ 100 s.
+      TickTimer = new Timer(TickTimerTick, null, 100, 10);
+      MainState = ms.Closed;
+      t1 = 100;
+      panel.SetColor(System.Drawing.Color.Orange);
+    }
+    public void ShutDown() {
+      running = false;
+      // The timer is stopped first so that no timeout can start a new reader during teardown.
+      if (TickTimer != null) {
+        TickTimer.Dispose();
+        TickTimer = null;
+      }
+      // Closing the socket ends a blocked Receive, so the reader can leave its loop.
+      if (s != null) {
+        try {
+          s.Close();
+        }
+        catch {
+        }
+        s = null;
+      }
+      if (rth != null) {
+        if (!rth.Join(100)) {
+          rth.Abort();
+          rth.Join(100);
+        }
+        rth = null;
+      }
+    }
+    /// <summary>
+    /// This is false while no socket exists or once the socket is closed.
+    /// </summary>
+    public bool Connected { get { bool L = false;
+    try {
+      L = s.Connected;
+    }
+    catch {
+    }
+      return L; } }
+    private void TickTimerTick(Object NullObject) {
+      if (t1 > 0) {
+        // When the count runs out, it is reloaded and NextStep runs on the UI thread with the
+        // timer as sender, which marks a timeout. Invoke failures are ignored.
+        if (--t1 == 0) {
+          try {
+            t1 = 100;
+            panel.Invoke(new NextStepHandler(NextStep), new object[] { TickTimer, null });
+          }
+          catch {
+          }
+        }
+      } else {
+        t1 = 100;
+      }
+    }
+    private void NextStep(object Sender, string RxData) {
+      bool TimeOut = false;
+
+      // Any other sender delivers a received line, or an empty string after a connect attempt.
+      if (Sender is Timer) {
+        TimeOut = true;
+        RxData = "Timeout";
+      } else {
+        t1 = 10;
+      }
+      switch (MainState) {
+        case ms.Closed:
+          // A timeout tears down any old reader and starts a fresh connect. The result comes from
+          // Reader, or as a timeout after about 10 s.
+          if (TimeOut) {
+            t1 = 1000;
+            if (rth != null) {
+              running = false;
+              if (s != null) {
+                try {
+                  s.Close();
+                }
+                catch {
+                }
+                s = null;
+              }
+              if (!rth.Join(100)) {
+                rth.Abort();
+                rth.Join(100);
+              }
+              rth = null;
+            }
+            rth = new Thread(Reader);
+            rth.Start();
+            MainState = ms.Connecting;
+            panel.SetColor(System.Drawing.Color.Orange);
+            t1 = 1000;
+          } else {
+            panel.SetColor(System.Drawing.Color.Red);
+            t1 = 100;
+          }
+          break;
+        case ms.Connecting:
+          if (s.Connected) {
+            s.Send(Encoding.UTF8.GetBytes("ID\r"));
+            MainState = ms.GetID;
+            t1 = 10;
+          } else {
+            // After a failed connect, the next attempt waits about 100 s.
+            t1 = 10000;
+            MainState = ms.Closed;
+            panel.SetColor(System.Drawing.Color.Red);
+            if (rth != null) {
+              running = false;
+              if (s != null) {
+                try {
+                  s.Close();
+                }
+                catch {
+                }
+                s = null;
+              }
+              if (!rth.Join(100)) {
+                rth.Abort();
+                rth.Join(100);
+              }
+              rth = null;
+            }
+          }
+          break;
+        // The handshake runs ID, IV, RS, DP and then GN, and each reply must arrive within about
+        // 100 ms. A reply without its marker keeps the previous value but still advances the
+        // handshake.
+        case ms.GetID:
+          if (TimeOut) {
+            // The name of the failed step appears in the weight box.
+            panel.SetWeightStr("GetID");
+            panel.SetColor(System.Drawing.Color.Red);
+            MainState = ms.Closed;
+            t1 = 100;
+          } else {
+            if (RxData.Contains("D:")) {
+              id = RxData.Substring(RxData.IndexOf("D:") + 2);
+            }
+            s.Send(Encoding.UTF8.GetBytes("IV\r"));
+            MainState = ms.GetIV;
+            t1 = 10;
+          }
+          break;
+        case ms.GetIV:
+          if (TimeOut) {
+            panel.SetWeightStr("GetIV");
+            panel.SetColor(System.Drawing.Color.Red);
+            MainState = ms.Closed;
+            t1 = 100;
+          } else {
+            if (RxData.Contains("V:")) {
+              iv = RxData.Substring(RxData.IndexOf("V:") + 2);
+            }
+            s.Send(Encoding.UTF8.GetBytes("RS\r"));
+            MainState = ms.GetRS;
+            t1 = 10;
+          }
+          break;
+        case ms.GetRS:
+          if (TimeOut) {
+            panel.SetWeightStr("GetRS");
+            panel.SetColor(System.Drawing.Color.Red);
+            MainState = ms.Closed;
+            t1 = 100;
+          } else {
+            if (RxData.Contains("S+")) {
+              rs = RxData.Substring(RxData.IndexOf("S+") + 2);
+            }
+            s.Send(Encoding.UTF8.GetBytes("DP\r"));
+            MainState = ms.GetDP;
+            t1 = 10;
+          }
+          break;
+        case ms.GetDP:
+          if (TimeOut) {
+            panel.SetWeightStr("GetDP");
+            panel.SetColor(System.Drawing.Color.Red);
+            MainState = ms.Closed;
+            t1 = 100;
+          } else {
+            if (RxData.Contains("P+")) {
+              // The DP reply sets the number of decimals shown; it is 3 if the reply has no "P+".
+              dp = int.Parse(RxData.Substring(RxData.IndexOf("P+") + 2));
+            } else {
+              dp = 3;
+            }
+            s.Send(Encoding.UTF8.GetBytes("GN\r"));
+            panel.SetColor(System.Drawing.Color.LimeGreen);
+            MainState = ms.GetWeight;
+            t1 = 10;
+          }
+          break;
+        // The next timeout, about 1 s after the last weight, sends GN, so each station is polled
+        // roughly once a second.
+        case ms.Connected:
+          if (TimeOut) {
+            if (s.Connected) {
+              s.Send(Encoding.UTF8.GetBytes("GN\r"));
+              MainState = ms.GetWeight;
+              t1 = 10;
+            } else {
+              panel.SetColor(System.Drawing.Color.Red);
+            }
+          } else {
+            t1 = 100;
+          }
+          break;
+        case ms.GetWeight:
+          if (TimeOut) {
+            panel.SetColor(System.Drawing.Color.Red);
+            MainState = ms.Closed;
+            t1 = 100;
+          } else {
+            if (RxData.Contains("N+") || RxData.Contains("N-")) {
+              if (RxData.Contains("N+")) {
+                // With dp = 3, "N+12" shows "12.000" and "N-7" shows "-7.000".
+                weight = double.Parse(RxData.Substring(RxData.IndexOf("N+") + 2));
+              }
+              if (RxData.Contains("N-")) {
+                weight = -double.Parse(RxData.Substring(RxData.IndexOf("N-") + 2));
+              }
+              panel.SetWeightStr(weight.ToString("F" + dp.ToString()));
+            }
+            MainState = ms.Connected;
+            t1 = 100;
+          }
+          break;
+        case ms.Closing:
+          t1 = 10000;
+          MainState = ms.Closed;
+          panel.SetColor(System.Drawing.Color.Red);
+          if (rth != null) {
+            running = false;
+            if (s != null) {
+              try {
+                s.Close();
+              }
+              catch {
+              }
+              s = null;
+            }
+            if (!rth.Join(100)) {
+              rth.Abort();
+              rth.Join(100);
+            }
+            rth = null;
+          }
+          break;
+      }
+    }
+    /// <summary>
+    /// This runs on its own thread and creates the socket. running turns true only after a
+    /// successful connect, so a failed connect skips the receive loop.
+    /// </summary>
+    private void Reader() {
+      byte[] Buff = new byte[2048];
+      RxStrBuffer = new StringBuilder();
+      s = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+      try {
+        s.Connect(ep);
+      }
+      catch {
+        try {
+          panel.Invoke(new NextStepHandler(NextStep), new object[] { this, "" });
+        }
+        catch {
+        }
+      }
+      if (s.Connected) {
+        running = true;
+        panel.Invoke(new NextStepHandler(NextStep), new object[] { this, "" });
+      }
+      while (running) {
+        try {
+          int Rx = s.Receive(Buff);
+          for (int n = 0; n < Rx; n++) {
+            byte B = Buff[n];
+            // Both CR and LF end a line, and empty lines are dropped, so CRLF yields a single
+            // line.
+            if ((B == '\n') || (B == '\r')) {
+              // EOL detectet
+              if (RxStrBuffer.Length > 0) {
+                // Invoke blocks until the UI thread has handled the line, so lines are processed
+                // in order.
+                panel.Invoke(new NextStepHandler(NextStep), new object[] { this, RxStrBuffer.ToString() });
+                RxStrBuffer = new StringBuilder();
+              }
+            } else {
+              // Each byte becomes one char, so only single-byte text arrives intact.
+              RxStrBuffer.Append((char)B);
+            }
+          }
+        }
+        catch {
+        }
+      }
+    }
+    /// <summary>
+    /// This is the tooltip text: the station name, then ID, IV and SN (the RS reply), each on its
+    /// own line.
+    /// </summary>
+    public override string ToString() {
+      StringBuilder SB = new StringBuilder(panel.Text);
+      SB.Append("\r ID=");
+      SB.Append(id);
+      SB.Append("\r IV=");
+      SB.Append(iv);
+      SB.Append("\r SN=");
+      SB.Append(rs);
+      return SB.ToString();
+    }
+  }
+}
