@@ -25,7 +25,7 @@ namespace StationMonitor
 				//Frogt no der iweregeordenter Konfiguratiuons.Datei
 				string app = System.Windows.Forms.Application.ExecutablePath;
 				
-				string[] appstruct = app.Split('\\');
+				string[] appstruct = app.Split('\\', '/');
 				
 				
 				

@@ -110,4 +110,14 @@ namespace StationMonitor
 			Close();
 		}
 	}
+	
+	static class Program
+	{
+		[STAThread]
+		static void Main()
+		{
+			Application.EnableVisualStyles();
+			Application.Run(new StationMonitorForm());
+		}
+	}
 }
