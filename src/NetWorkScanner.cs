@@ -154,7 +154,7 @@ namespace StationMonitor
 					// the catch.
 					foreach(KeyValuePair<string, System.Xml.XmlNode> kvp in Stations.Known){
 						try{
-							IPAddress known = IPAddress.Parse(kvp.Value["IPE"].InnerText);
+							IPAddress known = IPAddress.Parse(kvp.Value["IPE"].InnerText.Split(':')[0]);
 							
 							if (known.ToString().Equals(d.IPAddress.ToString())){
 								AlreadyThere = true;

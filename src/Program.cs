@@ -94,7 +94,7 @@ namespace StationMonitor
 			}
 			
 			if (ipa != null){
-				IpAddr.InnerText = ipa.ToString();
+				IpAddr.InnerText = ipa.ToString() + ":" + tbTcpPort.Text;
 				
 				stationXml["Name"].InnerText = tbStationName.Text;
 				

@@ -109,6 +109,8 @@ namespace DeviceStub
 		static void Gateways(string[] args)
 		{
 			List<Device> all = new List<Device>();
+			// A broadcast reaches only the socket bound to any address; every device answers it.
+			Socket any = Udp(IPAddress.Any);
 			Device d = null;
 			for (int i=1; i<args.Length; i++){
 				string[] kv = args[i].Split('=');
@@ -130,8 +132,7 @@ namespace DeviceStub
 					}
 				});
 			}
-			// A broadcast reaches only the socket bound to any address; every device answers it.
-			Listen(Udp(IPAddress.Any), all.ToArray());
+			Listen(any, all.ToArray());
 		}
 		
 		static void Listen(Socket s, Device[] devices)
