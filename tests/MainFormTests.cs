@@ -10,8 +10,18 @@ using Xunit;
 
 namespace StationMonitor.Tests
 {
-	public class MainFormTests
+	public class MainFormTests : IDisposable
 	{
+		/// <summary>
+		/// Closing shuts the stations' reader threads down, also after a failed test.
+		/// </summary>
+		public void Dispose()
+		{
+			foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()){
+				f.Close();
+			}
+		}
+		
 		static Color Lamp(StationPanel p)
 		{
 			return TestEnv.Get<Color>(TestEnv.Get<LampIndicator>(p, "lampIndicator1"), "_color");

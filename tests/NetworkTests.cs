@@ -52,12 +52,15 @@ namespace StationMonitor.Tests
 		{
 			using (Gateways()){
 				ModbusConnection mc = new ModbusConnection(IPAddress.Parse("10.77.0.2"));
-				mc.WriteSingleRegister(0x3010, 0x1234);
-				mc.WriteRegisters(0x3020, 0x12345678);
-				Assert.Equal(new ushort[]{0x1234}, mc.ReadRegisters(0x3010, 1).Data);
-				Assert.Equal(new ushort[]{0x5678, 0x1234}, mc.ReadRegisters(0x3020, 2).Data);
-				Assert.Equal(new ushort[]{1, 0x1014}, mc.ReadRegisters(0x3000, 2).Data);
-				mc.Shutdown();
+				try{
+					mc.WriteSingleRegister(0x3010, 0x1234);
+					mc.WriteRegisters(0x3020, 0x12345678);
+					Assert.Equal(new ushort[]{0x1234}, mc.ReadRegisters(0x3010, 1).Data);
+					Assert.Equal(new ushort[]{0x5678, 0x1234}, mc.ReadRegisters(0x3020, 2).Data);
+					Assert.Equal(new ushort[]{1, 0x1014}, mc.ReadRegisters(0x3000, 2).Data);
+				} finally {
+					mc.Shutdown();
+				}
 			}
 		}
 		

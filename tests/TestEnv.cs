@@ -22,7 +22,6 @@ namespace StationMonitor.Tests
 		
 		public static string ConfFile()
 		{
-			Configuration.Save();
 			return ((FileInfo)typeof(Configuration).GetField("lc", Any).GetValue(null)).FullName;
 		}
 		
