@@ -20,6 +20,8 @@ namespace DeviceStub
 {
 	class Device
 	{
+		public IPAddress Address;
+		
 		public Socket Udp;
 		
 		public Dictionary<int, ushort> Regs = new Dictionary<int, ushort>();
@@ -109,26 +111,26 @@ namespace DeviceStub
 		static void Gateways(string[] args)
 		{
 			List<Device> all = new List<Device>();
-			// A broadcast reaches only the socket bound to any address; every device answers it.
-			Socket any = Udp(IPAddress.Any);
-			Device d = null;
 			for (int i=1; i<args.Length; i++){
 				string[] kv = args[i].Split('=');
 				if (kv.Length > 1){
-					d.Regs[Number(kv[0])] = (ushort)Number(kv[1]);
-					continue;
+					all[all.Count - 1].Regs[Number(kv[0])] = (ushort)Number(kv[1]);
+				} else {
+					all.Add(new Device());
+					all[all.Count - 1].Address = IPAddress.Parse(args[i]);
 				}
-				d = new Device();
-				d.Udp = Udp(IPAddress.Parse(args[i]));
-				all.Add(d);
-				Device dev = d;
-				TcpListener l = new TcpListener(IPAddress.Parse(args[i]), 502);
+			}
+			// A broadcast reaches only the socket bound to any address; every device answers it.
+			Socket any = Udp(IPAddress.Any);
+			foreach (Device d in all){
+				d.Udp = Udp(d.Address);
+				TcpListener l = new TcpListener(d.Address, 502);
 				l.Start();
-				Start(delegate { Listen(dev.Udp, new Device[]{dev}); });
+				Start(delegate { Listen(d.Udp, new Device[]{d}); });
 				Start(delegate {
 					while (true){
 						Socket c = l.AcceptSocket();
-						Start(delegate { Serve(c, dev); });
+						Start(delegate { Serve(c, d); });
 					}
 				});
 			}
