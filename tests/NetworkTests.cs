@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using StationMonitor.Modbus;
@@ -49,7 +51,7 @@ namespace StationMonitor.Tests
 		[Fact]
 		public void ModbusConnectionWritesAndReadsRegisters()
 		{
-			using (Gateways()){
+			using (Stub gw = Gateways()){
 				ModbusConnection mc = new ModbusConnection(IPAddress.Parse("10.77.0.2"));
 				try{
 					mc.WriteSingleRegister(0x3010, 0x1234);
@@ -57,6 +59,16 @@ namespace StationMonitor.Tests
 					Assert.Equal(new ushort[]{0x1234}, mc.ReadRegisters(0x3010, 1).Data);
 					Assert.Equal(new ushort[]{0x5678, 0x1234}, mc.ReadRegisters(0x3020, 2).Data);
 					Assert.Equal(new ushort[]{1, 0x1014}, mc.ReadRegisters(0x3000, 2).Data);
+					// A reply that comes after its request timed out answers no later request.
+					TestEnv.Run("kill", "-STOP " + gw.Process.Id);
+					Assert.Throws<TimeoutException>(() => mc.ReadRegisters(0x3000, 2));
+					TestEnv.Run("kill", "-CONT " + gw.Process.Id);
+					Thread.Sleep(300);
+					Assert.Equal(new ushort[]{0x1234}, mc.ReadRegisters(0x3010, 1).Data);
+					// Once the gateway has closed the connection, a request times out.
+					gw.Dispose();
+					Thread.Sleep(300);
+					Assert.Throws<TimeoutException>(() => mc.ReadRegisters(0x3000, 2));
 				} finally {
 					mc.Shutdown();
 				}

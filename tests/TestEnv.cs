@@ -20,6 +20,19 @@ namespace StationMonitor.Tests
 			return (T)o.GetType().GetField(field, Any).GetValue(o);
 		}
 		
+		public static void Set(object o, string field, object value)
+		{
+			o.GetType().GetField(field, Any).SetValue(o, value);
+		}
+		
+		/// <summary>
+		/// Runs a command such as kill or ss and waits for it.
+		/// </summary>
+		public static void Run(string command, string args)
+		{
+			Process.Start(command, args).WaitForExit();
+		}
+		
 		public static string ConfFile()
 		{
 			return ((FileInfo)typeof(Configuration).GetField("lc", Any).GetValue(null)).FullName;

@@ -92,6 +92,8 @@ namespace StationMonitor.Modbus
 				
 				byte[] rmb = LastRequest.ToByteArray();
 				
+				// A reply that came after an earlier timeout must not answer this request.
+				ModbusEvent.Reset();
 				s.Send(rmb);
 				
 				// Reads wait up to 500 ms; the write methods wait only 100 ms.
@@ -120,6 +122,8 @@ namespace StationMonitor.Modbus
 				
 				byte[] rmb = LastRequest.ToByteArray();
 				
+				// A reply that came after an earlier timeout must not answer this request.
+				ModbusEvent.Reset();
 				s.Send(rmb);
 				
 				if (ModbusEvent.WaitOne(100)){
@@ -145,6 +149,8 @@ namespace StationMonitor.Modbus
 				}
 				byte[] rmb = LastRequest.ToByteArray();
 				
+				// A reply that came after an earlier timeout must not answer this request.
+				ModbusEvent.Reset();
 				s.Send(rmb);
 				
 				if (ModbusEvent.WaitOne(100)){
@@ -165,9 +171,13 @@ namespace StationMonitor.Modbus
 			
 			while(run){
 				try{
-					// Each received chunk is parsed as one whole frame. Errors, including those
-					// from a closed socket, are swallowed until Shutdown clears run.
+					// Each received chunk is parsed as one whole frame. A connection closed by
+					// either side, or any other socket error, ends the reader.
 					int rlen = s.Receive(rxb);
+					
+					if (rlen == 0){
+						break;
+					}
 					
 					byte[] rxd = new byte[rlen];
 					
@@ -178,7 +188,9 @@ namespace StationMonitor.Modbus
 					// Wakes the request currently waiting in ReadRegisters or a write method.
 					ModbusEvent.Set();
 					
-				}catch{}
+				}catch{
+					break;
+				}
 			}
 		}
 		
