@@ -78,7 +78,7 @@ namespace StationMonitor {
       if (t1 > 0) {
         // When the count runs out, it is reloaded and NextStep runs on the UI thread with the
         // timer as sender, which marks a timeout. Invoke failures are ignored.
-        if (--t1 == 0) {
+        if (Interlocked.Decrement(ref t1) == 0) {
           try {
             t1 = 100;
             panel.Invoke(new NextStepHandler(NextStep), new object[] { TickTimer, null });
@@ -237,7 +237,9 @@ namespace StationMonitor {
               MainState = ms.GetWeight;
               t1 = 10;
             } else {
+              // The reader has seen the connection fail; the next timeout connects anew.
               panel.SetColor(System.Drawing.Color.Red);
+              MainState = ms.Closed;
             }
           } else {
             t1 = 100;
@@ -311,6 +313,10 @@ namespace StationMonitor {
       while (running) {
         try {
           int Rx = s.Receive(Buff);
+          // Zero bytes: the terminal has closed the connection, and the timeouts take over.
+          if (Rx == 0) {
+            break;
+          }
           for (int n = 0; n < Rx; n++) {
             byte B = Buff[n];
             // Both CR and LF end a line, and empty lines are dropped, so CRLF yields a single
@@ -328,6 +334,9 @@ namespace StationMonitor {
               RxStrBuffer.Append((char)B);
             }
           }
+        }
+        catch (SocketException) {
+          break;
         }
         catch {
         }

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -61,7 +62,13 @@ namespace StationMonitor.Tests
 				Assert.Equal("Scale\r ID=T1\r IV=V7\r SN=S9", Stations.MainToolTip.GetToolTip(p));
 				t.Process.StandardInput.WriteLine("-7");
 				Assert.True(TestEnv.WaitFor(() => p.WeightStr == "-7.000", 5000));
+				// A reset connection turns the lamp red, and the station connects anew.
+				TestEnv.Run("ss", "-K src 10.77.0.2 sport = :23");
+				Assert.True(TestEnv.WaitFor(() => Lamp(p) == Color.Red, 5000));
+				Assert.True(TestEnv.WaitFor(() => Lamp(p) == Color.LimeGreen, 5000));
+				Thread reader = TestEnv.Get<Thread>(p.ActiveStation, "rth");
 				t.Process.Kill();
+				Assert.True(TestEnv.WaitFor(() => !reader.IsAlive, 500));
 				Assert.True(TestEnv.WaitFor(() => Lamp(p) == Color.Red, 5000));
 				f.Close();
 			}
