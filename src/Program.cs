@@ -81,8 +81,8 @@ namespace StationMonitor
 			System.Net.IPAddress ipa = null;
 			
 			
-			// A scanned device supplies its address directly. Typed text must parse as an IPv4 or
-			// IPv6 address; a failed parse leaves ipa null and the dialog ends with Abort.
+			// A scanned device supplies its address directly. Typed text must parse as an IPv4
+			// address, as the station's socket is IPv4; anything else ends the dialog with Abort.
 			if (cbxIPv4Address.SelectedItem is DeviceInfo){
 				
 				
@@ -93,7 +93,7 @@ namespace StationMonitor
 				}catch{}
 			}
 			
-			if (ipa != null){
+			if (ipa != null && ipa.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork){
 				IpAddr.InnerText = ipa.ToString() + ":" + tbTcpPort.Text;
 				
 				stationXml["Name"].InnerText = tbStationName.Text;

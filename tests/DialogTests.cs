@@ -36,6 +36,7 @@ namespace StationMonitor.Tests
 				New(list, "Scale 9", "10.77.0.9", "btOK");
 				string saved = File.ReadAllText(TestEnv.ConfFile());
 				New(list, "Bad", "10.77.0.999", "btOK");
+				New(list, "Six", "fd00::9", "btOK");
 				New(list, "Gone", "10.77.0.8", "btCancel");
 				Assert.Equal(saved, File.ReadAllText(TestEnv.ConfFile()));
 				Assert.Equal(new[]{"Old", "Scale 9"}, TestEnv.Get<ListBox>(list, "lbxStations").Items.Cast<string>());
