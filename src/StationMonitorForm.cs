@@ -134,10 +134,10 @@ namespace StationMonitor {
         int ts = (int)(Math.Truncate(Span.TotalSeconds)) + 1;
         // The label is rebuilt only when the shown second changes, about once every ten ticks.
         if (LastSpan != ts) {
-          // When the pending sample would fall on a later date, a new file is started. SetLogFile
-          // also resets LastDay to today and moves NextTime to one second from now.
-          if (LastDay < NextTime.Date) {
-            // Das nächste Sample ist am nächsten Tag fällig, also den Zeiger aktualisieren
+          // Once the date has changed, a new file is started. SetLogFile also resets LastDay to
+          // today and moves NextTime to one second from now.
+          if (LastDay < RightNow.Date) {
+            // Ein neuer Tag hat begonnen, also den Zeiger aktualisieren
             LastDay = NextTime.Date;
             XmlNode LogNode = Configuration.RootNode["LOGDIR"];
             if (LogNode != null) {
@@ -220,6 +220,7 @@ namespace StationMonitor {
           lbTimeLeftValue.Text = "0";
         }
       } while ((DR != DialogResult.OK) && (DR!=DialogResult.Cancel));
+      FBD.Dispose();
     }
 
     private void btSetup_Click(object sender, EventArgs e) {

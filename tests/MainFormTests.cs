@@ -87,6 +87,12 @@ namespace StationMonitor.Tests
 				TestEnv.Get<Button>(f, "btLogfile").PerformClick();
 				Func<string[]> rows = () => Directory.GetFiles(dir).SelectMany(File.ReadAllLines).ToArray();
 				Assert.True(TestEnv.WaitFor(() => rows().Length >= 2, 10000));
+				// A sample due after midnight starts no new file before midnight; the new day does.
+				FileInfo first = Stations.Logfile;
+				TestEnv.Set(f, "NextTime", DateTime.Today.AddDays(1).AddSeconds(1));
+				Assert.False(TestEnv.WaitFor(() => Stations.Logfile != first, 1500));
+				TestEnv.Set(f, "LastDay", DateTime.Today.AddDays(-1));
+				Assert.True(TestEnv.WaitFor(() => Stations.Logfile != first, 1500));
 				f.Close();
 				string file = Path.GetFileName(Directory.GetFiles(dir).Single());
 				Assert.Matches(@"^St_\d{8}_\d{6}_\d{3}\.csv$", file);
