@@ -54,7 +54,7 @@ namespace StationMonitor
 
 		public void ScanForModbusDevices(ComboBox Requester){
 			this.requester = Requester;
-			this.requester.Controls.Clear();
+			this.requester.Items.Clear();
 			UPdateTimerCount = 0;
 			
 			ScanQueue = new Queue<RxFrame>();
@@ -191,6 +191,7 @@ namespace StationMonitor
 					ThRun = false;
 					th.Join();
 					th = null;
+					su.Close();
 					if (OnScanComplete != null) OnScanComplete(this, new EventArgs());
 					break;
 			}
@@ -284,6 +285,8 @@ namespace StationMonitor
 			
 			if (!devList.Contains(di)){
 				devList.Add(di);
+			} else {
+				di.s.Close();
 			}
 		}
 

@@ -26,6 +26,7 @@ namespace StationMonitor {
       if (tbWeight.InvokeRequired) {
         InvokeWeightStr MyDelegate = new InvokeWeightStr(SetWeightStr);
         this.Invoke(MyDelegate, new object[] { S });
+        return;
       } else {
         tbWeight.Text = S;
       }
@@ -65,6 +66,8 @@ namespace StationMonitor {
       Brush B = Color.Brush;
       // This draws a 15 px circle with a 1 px margin inside the 17 px control.
       e.Graphics.FillEllipse(B, 1, 1, 15, 15);
+      B.Dispose();
+      Color.Dispose();
     }
     private void InitializeComponent() {
       this.Size = new Size(17, 17);
