@@ -17,8 +17,8 @@ namespace StationMonitor {
     Timer TickTimer;
     int t1;
     private delegate void NextStepHandler(object Sender, string RxData);
-    ms MainState;
-    public enum ms {Closed, Connecting, GetID, GetIV, GetRS, GetDP, Connected, GetWeight, Closing}
+    State MainState;
+    public enum State {Closed, Connecting, GetID, GetIV, GetRS, GetDP, Connected, GetWeight, Closing}
     string id, iv, rs;
     int dp;
     double weight;
@@ -36,7 +36,7 @@ namespace StationMonitor {
       // This is a thread-pool timer that fires every 10 ms. t1 counts its ticks, so 10 ≈ 100 ms,
       // 100 ≈ 1 s, 1000 ≈ 10 s and 10000 ≈ 100 s.
       TickTimer = new Timer(TickTimerTick, null, 100, 10);
-      MainState = ms.Closed;
+      MainState = State.Closed;
       t1 = 100;
       panel.SetColor(System.Drawing.Color.Orange);
     }
@@ -101,7 +101,7 @@ namespace StationMonitor {
         t1 = 10;
       }
       switch (MainState) {
-        case ms.Closed:
+        case State.Closed:
           // A timeout tears down any old reader and starts a fresh connect. The result comes from
           // Reader, or as a timeout after about 10 s.
           if (TimeOut) {
@@ -124,7 +124,7 @@ namespace StationMonitor {
             }
             rth = new Thread(Reader);
             rth.Start();
-            MainState = ms.Connecting;
+            MainState = State.Connecting;
             panel.SetColor(System.Drawing.Color.Orange);
             t1 = 1000;
           } else {
@@ -132,15 +132,15 @@ namespace StationMonitor {
             t1 = 100;
           }
           break;
-        case ms.Connecting:
+        case State.Connecting:
           if (s.Connected) {
             s.Send(Encoding.UTF8.GetBytes("ID\r"));
-            MainState = ms.GetID;
+            MainState = State.GetID;
             t1 = 10;
           } else {
             // After a failed connect, the next attempt waits about 100 s.
             t1 = 10000;
-            MainState = ms.Closed;
+            MainState = State.Closed;
             panel.SetColor(System.Drawing.Color.Red);
             if (rth != null) {
               running = false;
@@ -163,57 +163,57 @@ namespace StationMonitor {
         // The handshake runs ID, IV, RS, DP and then GN, and each reply must arrive within about
         // 100 ms. A reply without its marker keeps the previous value but still advances the
         // handshake.
-        case ms.GetID:
+        case State.GetID:
           if (TimeOut) {
             // The name of the failed step appears in the weight box.
             panel.SetWeightStr("GetID");
             panel.SetColor(System.Drawing.Color.Red);
-            MainState = ms.Closed;
+            MainState = State.Closed;
             t1 = 100;
           } else {
             if (RxData.Contains("D:")) {
               id = RxData.Substring(RxData.IndexOf("D:") + 2);
             }
             s.Send(Encoding.UTF8.GetBytes("IV\r"));
-            MainState = ms.GetIV;
+            MainState = State.GetIV;
             t1 = 10;
           }
           break;
-        case ms.GetIV:
+        case State.GetIV:
           if (TimeOut) {
             panel.SetWeightStr("GetIV");
             panel.SetColor(System.Drawing.Color.Red);
-            MainState = ms.Closed;
+            MainState = State.Closed;
             t1 = 100;
           } else {
             if (RxData.Contains("V:")) {
               iv = RxData.Substring(RxData.IndexOf("V:") + 2);
             }
             s.Send(Encoding.UTF8.GetBytes("RS\r"));
-            MainState = ms.GetRS;
+            MainState = State.GetRS;
             t1 = 10;
           }
           break;
-        case ms.GetRS:
+        case State.GetRS:
           if (TimeOut) {
             panel.SetWeightStr("GetRS");
             panel.SetColor(System.Drawing.Color.Red);
-            MainState = ms.Closed;
+            MainState = State.Closed;
             t1 = 100;
           } else {
             if (RxData.Contains("S+")) {
               rs = RxData.Substring(RxData.IndexOf("S+") + 2);
             }
             s.Send(Encoding.UTF8.GetBytes("DP\r"));
-            MainState = ms.GetDP;
+            MainState = State.GetDP;
             t1 = 10;
           }
           break;
-        case ms.GetDP:
+        case State.GetDP:
           if (TimeOut) {
             panel.SetWeightStr("GetDP");
             panel.SetColor(System.Drawing.Color.Red);
-            MainState = ms.Closed;
+            MainState = State.Closed;
             t1 = 100;
           } else {
             if (RxData.Contains("P+")) {
@@ -224,31 +224,31 @@ namespace StationMonitor {
             }
             s.Send(Encoding.UTF8.GetBytes("GN\r"));
             panel.SetColor(System.Drawing.Color.LimeGreen);
-            MainState = ms.GetWeight;
+            MainState = State.GetWeight;
             t1 = 10;
           }
           break;
         // The next timeout, about 1 s after the last weight, sends GN, so each station is polled
         // roughly once a second.
-        case ms.Connected:
+        case State.Connected:
           if (TimeOut) {
             if (s.Connected) {
               s.Send(Encoding.UTF8.GetBytes("GN\r"));
-              MainState = ms.GetWeight;
+              MainState = State.GetWeight;
               t1 = 10;
             } else {
               // The reader has seen the connection fail; the next timeout connects anew.
               panel.SetColor(System.Drawing.Color.Red);
-              MainState = ms.Closed;
+              MainState = State.Closed;
             }
           } else {
             t1 = 100;
           }
           break;
-        case ms.GetWeight:
+        case State.GetWeight:
           if (TimeOut) {
             panel.SetColor(System.Drawing.Color.Red);
-            MainState = ms.Closed;
+            MainState = State.Closed;
             t1 = 100;
           } else {
             if (RxData.Contains("N+") || RxData.Contains("N-")) {
@@ -261,13 +261,13 @@ namespace StationMonitor {
               }
               panel.SetWeightStr(weight.ToString("F" + dp.ToString()));
             }
-            MainState = ms.Connected;
+            MainState = State.Connected;
             t1 = 100;
           }
           break;
-        case ms.Closing:
+        case State.Closing:
           t1 = 10000;
-          MainState = ms.Closed;
+          MainState = State.Closed;
           panel.SetColor(System.Drawing.Color.Red);
           if (rth != null) {
             running = false;
