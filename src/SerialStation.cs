@@ -15,7 +15,7 @@ namespace StationMonitor {
     StringBuilder RxStrBuffer;
     Thread rth;
     Timer TickTimer;
-    int t1;
+    int TicksLeft;
     private delegate void NextStepHandler(object Sender, string RxData);
     State MainState;
     public enum State {Closed, Connecting, GetID, GetIV, GetRS, GetDP, Connected, GetWeight, Closing}
@@ -33,11 +33,11 @@ namespace StationMonitor {
       } else {
         ep = new IPEndPoint(IPAddress.Parse(IPs[0]), 23);
       }
-      // This is a thread-pool timer that fires every 10 ms. t1 counts its ticks, so 10 ≈ 100 ms,
-      // 100 ≈ 1 s, 1000 ≈ 10 s and 10000 ≈ 100 s.
+      // This is a thread-pool timer that fires every 10 ms. TicksLeft counts its ticks down, so
+      // 10 ≈ 100 ms, 100 ≈ 1 s, 1000 ≈ 10 s and 10000 ≈ 100 s.
       TickTimer = new Timer(TickTimerTick, null, 100, 10);
       MainState = State.Closed;
-      t1 = 100;
+      TicksLeft = 100;
       panel.SetColor(System.Drawing.Color.Orange);
     }
     public void ShutDown() {
@@ -75,19 +75,19 @@ namespace StationMonitor {
     }
       return L; } }
     private void TickTimerTick(Object NullObject) {
-      if (t1 > 0) {
+      if (TicksLeft > 0) {
         // When the count runs out, it is reloaded and NextStep runs on the UI thread with the
         // timer as sender, which marks a timeout. Invoke failures are ignored.
-        if (Interlocked.Decrement(ref t1) == 0) {
+        if (Interlocked.Decrement(ref TicksLeft) == 0) {
           try {
-            t1 = 100;
+            TicksLeft = 100;
             panel.Invoke(new NextStepHandler(NextStep), new object[] { TickTimer, null });
           }
           catch {
           }
         }
       } else {
-        t1 = 100;
+        TicksLeft = 100;
       }
     }
     private void NextStep(object Sender, string RxData) {
@@ -98,14 +98,14 @@ namespace StationMonitor {
         TimeOut = true;
         RxData = "Timeout";
       } else {
-        t1 = 10;
+        TicksLeft = 10;
       }
       switch (MainState) {
         case State.Closed:
           // A timeout tears down any old reader and starts a fresh connect. The result comes from
           // Reader, or as a timeout after about 10 s.
           if (TimeOut) {
-            t1 = 1000;
+            TicksLeft = 1000;
             if (rth != null) {
               running = false;
               if (s != null) {
@@ -126,20 +126,20 @@ namespace StationMonitor {
             rth.Start();
             MainState = State.Connecting;
             panel.SetColor(System.Drawing.Color.Orange);
-            t1 = 1000;
+            TicksLeft = 1000;
           } else {
             panel.SetColor(System.Drawing.Color.Red);
-            t1 = 100;
+            TicksLeft = 100;
           }
           break;
         case State.Connecting:
           if (s.Connected) {
             s.Send(Encoding.UTF8.GetBytes("ID\r"));
             MainState = State.GetID;
-            t1 = 10;
+            TicksLeft = 10;
           } else {
             // After a failed connect, the next attempt waits about 100 s.
-            t1 = 10000;
+            TicksLeft = 10000;
             MainState = State.Closed;
             panel.SetColor(System.Drawing.Color.Red);
             if (rth != null) {
@@ -169,14 +169,14 @@ namespace StationMonitor {
             panel.SetWeightStr("GetID");
             panel.SetColor(System.Drawing.Color.Red);
             MainState = State.Closed;
-            t1 = 100;
+            TicksLeft = 100;
           } else {
             if (RxData.Contains("D:")) {
               id = RxData.Substring(RxData.IndexOf("D:") + 2);
             }
             s.Send(Encoding.UTF8.GetBytes("IV\r"));
             MainState = State.GetIV;
-            t1 = 10;
+            TicksLeft = 10;
           }
           break;
         case State.GetIV:
@@ -184,14 +184,14 @@ namespace StationMonitor {
             panel.SetWeightStr("GetIV");
             panel.SetColor(System.Drawing.Color.Red);
             MainState = State.Closed;
-            t1 = 100;
+            TicksLeft = 100;
           } else {
             if (RxData.Contains("V:")) {
               iv = RxData.Substring(RxData.IndexOf("V:") + 2);
             }
             s.Send(Encoding.UTF8.GetBytes("RS\r"));
             MainState = State.GetRS;
-            t1 = 10;
+            TicksLeft = 10;
           }
           break;
         case State.GetRS:
@@ -199,14 +199,14 @@ namespace StationMonitor {
             panel.SetWeightStr("GetRS");
             panel.SetColor(System.Drawing.Color.Red);
             MainState = State.Closed;
-            t1 = 100;
+            TicksLeft = 100;
           } else {
             if (RxData.Contains("S+")) {
               rs = RxData.Substring(RxData.IndexOf("S+") + 2);
             }
             s.Send(Encoding.UTF8.GetBytes("DP\r"));
             MainState = State.GetDP;
-            t1 = 10;
+            TicksLeft = 10;
           }
           break;
         case State.GetDP:
@@ -214,7 +214,7 @@ namespace StationMonitor {
             panel.SetWeightStr("GetDP");
             panel.SetColor(System.Drawing.Color.Red);
             MainState = State.Closed;
-            t1 = 100;
+            TicksLeft = 100;
           } else {
             if (RxData.Contains("P+")) {
               // The DP reply sets the number of decimals shown; it is 3 if the reply has no "P+".
@@ -225,7 +225,7 @@ namespace StationMonitor {
             s.Send(Encoding.UTF8.GetBytes("GN\r"));
             panel.SetColor(System.Drawing.Color.LimeGreen);
             MainState = State.GetWeight;
-            t1 = 10;
+            TicksLeft = 10;
           }
           break;
         // The next timeout, about 1 s after the last weight, sends GN, so each station is polled
@@ -235,21 +235,21 @@ namespace StationMonitor {
             if (s.Connected) {
               s.Send(Encoding.UTF8.GetBytes("GN\r"));
               MainState = State.GetWeight;
-              t1 = 10;
+              TicksLeft = 10;
             } else {
               // The reader has seen the connection fail; the next timeout connects anew.
               panel.SetColor(System.Drawing.Color.Red);
               MainState = State.Closed;
             }
           } else {
-            t1 = 100;
+            TicksLeft = 100;
           }
           break;
         case State.GetWeight:
           if (TimeOut) {
             panel.SetColor(System.Drawing.Color.Red);
             MainState = State.Closed;
-            t1 = 100;
+            TicksLeft = 100;
           } else {
             if (RxData.Contains("N+") || RxData.Contains("N-")) {
               if (RxData.Contains("N+")) {
@@ -262,11 +262,11 @@ namespace StationMonitor {
               panel.SetWeightStr(weight.ToString("F" + dp.ToString()));
             }
             MainState = State.Connected;
-            t1 = 100;
+            TicksLeft = 100;
           }
           break;
         case State.Closing:
-          t1 = 10000;
+          TicksLeft = 10000;
           MainState = State.Closed;
           panel.SetColor(System.Drawing.Color.Red);
           if (rth != null) {
