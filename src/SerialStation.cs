@@ -27,11 +27,11 @@ namespace StationMonitor {
       config = Config;
       // IPE is "address:port" or just an address, which gets port 23. The address must be a
       // literal IPv4 address, because the socket is InterNetwork.
-      string[] IPs = config["IPE"].InnerText.Split(':');
-      if (IPs.Length > 1) {
-        ep = new IPEndPoint(IPAddress.Parse(IPs[0]), int.Parse(IPs[1]));
+      string[] AddrPort = config["IPE"].InnerText.Split(':');
+      if (AddrPort.Length > 1) {
+        ep = new IPEndPoint(IPAddress.Parse(AddrPort[0]), int.Parse(AddrPort[1]));
       } else {
-        ep = new IPEndPoint(IPAddress.Parse(IPs[0]), 23);
+        ep = new IPEndPoint(IPAddress.Parse(AddrPort[0]), 23);
       }
       // This is a thread-pool timer that fires every 10 ms. TicksLeft counts its ticks down, so
       // 10 ≈ 100 ms, 100 ≈ 1 s, 1000 ≈ 10 s and 10000 ≈ 100 s.
