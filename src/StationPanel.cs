@@ -62,12 +62,12 @@ namespace StationMonitor {
       this.Invalidate();
     }
     protected override void OnPaint(PaintEventArgs e) {
-      Pen Color = new Pen(_color);
-      Brush B = Color.Brush;
+      Pen P = new Pen(_color);
+      Brush B = P.Brush;
       // This draws a 15 px circle with a 1 px margin inside the 17 px control.
       e.Graphics.FillEllipse(B, 1, 1, 15, 15);
       B.Dispose();
-      Color.Dispose();
+      P.Dispose();
     }
     private void InitializeComponent() {
       this.Size = new Size(17, 17);
