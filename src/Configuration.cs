@@ -14,7 +14,7 @@ namespace StationMonitor
 
 		private static XmlDocument Doc;
 
-		private static FileInfo lc;
+		private static FileInfo LocalConf;
 
 		
 		
@@ -64,13 +64,13 @@ namespace StationMonitor
 					
 					sb.Append(".conf");
 					
-					lc = new FileInfo(sb.ToString());
+					LocalConf = new FileInfo(sb.ToString());
 					
 					// Lookup order: the per-user copy first, then a default file next to the
 					// executable (copied over), and otherwise a new file with an empty root
 					// element.
-					if (lc.Exists){
-						Doc.Load(lc.FullName);
+					if (LocalConf.Exists){
+						Doc.Load(LocalConf.FullName);
 					} else {
 						//Default Datei probieren zu luesen
 						
@@ -87,15 +87,15 @@ namespace StationMonitor
 						if (!fi.Exists){
 							Doc.LoadXml("<?xml version=\"1.0\" encoding=\"utf-8\" ?><" + appstruct[0] + "></" + appstruct[0] + ">");
 							
-							Doc.Save(lc.FullName);
+							Doc.Save(LocalConf.FullName);
 							
 							Doc = new XmlDocument();
 							
-							Doc.Load(lc.FullName);
+							Doc.Load(LocalConf.FullName);
 							
 						} else {
-							File.Copy(fi.FullName, lc.FullName, true);
-							Doc.Load(lc.FullName);
+							File.Copy(fi.FullName, LocalConf.FullName, true);
+							Doc.Load(LocalConf.FullName);
 						}
 					}
 				}
@@ -144,11 +144,11 @@ namespace StationMonitor
 		
 		
 		/// <summary>
-		/// Does nothing until RootNode has been read, since Doc and lc are set together there.
+		/// Does nothing until RootNode has been read, since Doc and LocalConf are set together there.
 		/// </summary>
 		public static void Save(){
 			if (Doc != null){
-				Doc.Save(lc.FullName);
+				Doc.Save(LocalConf.FullName);
 			}
 		}
 		

@@ -35,7 +35,7 @@ namespace StationMonitor.Tests
 		
 		public static string ConfFile()
 		{
-			return ((FileInfo)typeof(Configuration).GetField("lc", Any).GetValue(null)).FullName;
+			return ((FileInfo)typeof(Configuration).GetField("LocalConf", Any).GetValue(null)).FullName;
 		}
 		
 		/// <summary>
