@@ -39,9 +39,7 @@ namespace StationMonitor
 				
 				if (Doc == null){
 					
-					string tmp = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-					
-					System.Text.StringBuilder sb = new System.Text.StringBuilder(tmp);
+					System.Text.StringBuilder sb = new System.Text.StringBuilder(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData));
 					
 					
 					
