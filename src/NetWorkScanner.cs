@@ -103,9 +103,7 @@ namespace StationMonitor
 				
 				byte[] cmd = frm.ToByteArray();
 				
-				IPAddress a = conn.BroadCastAddr;
-				
-				IPEndPoint ep = new IPEndPoint(a, 502);
+				IPEndPoint ep = new IPEndPoint(conn.BroadCastAddr, 502);
 				
 				su.SendTo(cmd, ep);
 			}
@@ -301,7 +299,7 @@ namespace StationMonitor
 			this.rf = rf;
 			byte[] bta = rf.IPAddress.GetAddressBytes();
 			
-			this.IPv4addr = (uint)((((uint)bta[0])<<24) + (((uint)bta[1])<<16) + (((uint)bta[2])<<8) + bta[3]);
+			this.IPv4addr = (((uint)bta[0])<<24) + (((uint)bta[1])<<16) + (((uint)bta[2])<<8) + bta[3];
 			
 			s = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp);
 			s.ReceiveTimeout = 1000;
